@@ -63,8 +63,7 @@ namespace norraRia.easyMarker.OpenCVUSBCameraInterface
         {
             // Opens camera index 0, the first USB camera, at 640×480; only a native result of 1
             // counts as success.
-            int ret = Native.InitCameraCapture(640, 480, 0);
-            return ret == 1;
+            return Native.InitCameraCapture(640, 480, 0) == 1;
         }
 
         public OperationStatus UpdateCameraImage()
